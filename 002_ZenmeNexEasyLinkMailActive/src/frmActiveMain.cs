@@ -983,7 +983,7 @@ namespace ZenmeNex.EasyLinkMail.Active
 
 
 		#region  CheckIsActive 
-		private bool CheckIsActive()
+		internal bool CheckIsActive()
 		{
 			string strActiveRegKey = mstrActiveRegKey;
 			string strRegCode = Utils.GetStrRegVal(Registry.CurrentUser, strActiveRegKey, REG_ITEM_REGCODE,"");
@@ -1081,7 +1081,7 @@ namespace ZenmeNex.EasyLinkMail.Active
 			try
 			{
 				#region  如果是ctrl+V 
-				if (e.Control && e.KeyValue == 86)
+				if (e.Control && e.KeyCode == Keys.V)
 				{
 					if (System.Windows.Forms.Clipboard.GetText().Trim().Replace("-","").Length ==25)
 					{
@@ -1106,11 +1106,10 @@ namespace ZenmeNex.EasyLinkMail.Active
 					TextBox txt=sender as TextBox;
 					if(txt.Text=="")
 					{
-						if(txt==this.txtSerialNo1){this.txtSerialNo2.Focus();}
-						else if(txt==this.txtSerialNo2){this.txtSerialNo3.Focus();}
-						else if(txt==this.txtSerialNo3){this.txtSerialNo4.Focus();}
-						else if(txt==this.txtSerialNo4){this.txtSerialNo5.Focus();}
-						else if(txt==this.txtSerialNo5){this.btnNext.Focus();}
+						if(txt==this.txtSerialNo2){this.txtSerialNo1.Focus();}
+						else if(txt==this.txtSerialNo3){this.txtSerialNo2.Focus();}
+						else if(txt==this.txtSerialNo4){this.txtSerialNo3.Focus();}
+						else if(txt==this.txtSerialNo5){this.txtSerialNo4.Focus();}
 					}
 				}
 				#endregion
