@@ -17,13 +17,13 @@ namespace Tests
         // One UI thread serves every test: Mono's X11 driver keeps its clipboard window on the thread
         // that first used it.
         private static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
+        private static readonly Thread UiThread = new Thread(() => { foreach (Action action in Work.GetConsumingEnumerable()) action(); });
 
         static Ui()
         {
-            Thread thread = new Thread(() => { foreach (Action action in Work.GetConsumingEnumerable()) action(); });
-            thread.IsBackground = true;
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
+            UiThread.IsBackground = true;
+            UiThread.SetApartmentState(ApartmentState.STA);
+            UiThread.Start();
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Tests
             HashSet<Form> handled = new HashSet<Form>();
             Exception error = null;
             ManualResetEvent done = new ManualResetEvent(false);
-            Work.Add(() =>
+            Action run = () =>
             {
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += (s, e) =>
@@ -55,7 +55,8 @@ namespace Tests
                 catch (Exception ex) { error = ex; }
                 timer.Dispose();
                 done.Set();
-            });
+            };
+            if (Thread.CurrentThread == UiThread) run(); else Work.Add(run);
             done.WaitOne();
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
             return seen;

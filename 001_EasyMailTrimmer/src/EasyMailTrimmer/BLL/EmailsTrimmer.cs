@@ -43,7 +43,8 @@ namespace EasyMailTrimmer.BLL
                 frmSelectEmails SelectEmails = new frmSelectEmails();
 
                 // The fields are passed by ref, so the dialog's choices are kept in this instance
-                // for the next call and are read by the worker thread.
+                // and are read by the worker thread. Each run starts with an empty email list.
+                mSelectedEmailList = new ArrayList();
                 if (SelectEmails.Display(ref mSelectedEmailsMode,
                                          ref mSelectedEmailList,
                                          ref mSelectedEmailsReceivedTimeScope,
@@ -215,7 +216,7 @@ namespace EasyMailTrimmer.BLL
                                                           ref bool isOpenThread,
                                                           bool topicExceedTwo);
 
-        private string RemoveInvalidCharInFileName(string fileName)
+        internal static string RemoveInvalidCharInFileName(string fileName)
         {
             try
             {

@@ -4,15 +4,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using EasyMailTrimmer.DAL;
 using EasyMailTrimmer.Common;
 
-using TransformMsgTool;
 
 using Microsoft.Office.Interop.Outlook;
 using EasyMailTrimmer;
 using System.Security.Cryptography;
-using BuyNow;
 using Redemption;
 
 
@@ -336,7 +333,8 @@ namespace EasyMailTrimmer.UI
 			{
 				this.mExpireInfo = expireInfo;
 				// The ref outputs are written only when the dialog returns OK. Entries are
-				// appended to selectedEmailList, which must be non-null and is not cleared first.
+				// appended to selectedEmailList, which must be non-null; TrimEmail hands in an
+				// empty one for each run.
 				DialogResult resultDlg = this.ShowDialog();
 				if(resultDlg == DialogResult.OK)
 				{

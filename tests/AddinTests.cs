@@ -1,0 +1,140 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using EasyMailTrimmer;
+using EasyMailTrimmer.BLL;
+using EasyMailTrimmer.Common;
+using EasyMailTrimmer.UI;
+using Microsoft.Office.Interop.Outlook;
+using Application = System.Windows.Forms.Application;
+using Xunit;
+
+namespace Tests
+{
+    public class AddinTests : MailStore
+    {
+        private static void WithOptions(Action<frmOptions> body)
+        {
+            Ui.Run(() =>
+            {
+                using (frmOptions form = new frmOptions(true))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    body(form);
+                }
+            });
+        }
+
+        [Fact]
+        public void OptionsLoadAndSaveTheSettingsAndTurnTheAddinOff()
+        {
+            PublicClass.SetTrimmedEmailsFolder("/tmp/trimmed");
+            WithOptions(form =>
+            {
+                Assert.Equal("/tmp/trimmed", Ui.Field<TextBox>(form, "txtTrimmedEmailsFolder").Text);
+                Assert.False(Ui.Field<Button>(form, "btnApply").Enabled);
+                Ui.Field<CheckBox>(form, "cbAnalyzeOptionFrom").Checked = true;
+                Ui.Field<CheckBox>(form, "chkShowGroup").Checked = false;
+                Ui.Field<CheckBox>(form, "chkEnabledAddin").Checked = false;
+                Ui.Field<Button>(form, "btnApply").PerformClick();
+            });
+            Assert.True(PublicClass.GetAnalyzeOptionFrom());
+            Assert.False(PublicClass.GetShowGroup());
+            Assert.Equal("2", Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Office\Outlook\Addins\EasyMailTrimmer.Connect").GetValue("LoadBehavior"));
+        }
+
+        [Fact]
+        public void OptionsWarnAndSaveNothingWithoutATrimmedEmailsFolder()
+        {
+            var seen = Ui.Run(() =>
+            {
+                using (frmOptions form = new frmOptions(true))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    Ui.Field<CheckBox>(form, "cbAnalyzeOptionTo").Checked = true;
+                    Ui.Field<Button>(form, "btnOK").PerformClick();
+                }
+            });
+            Assert.Equal(new[] { PublicClass.GetMessage("Message_00009") }, seen);
+            Assert.False(PublicClass.GetAnalyzeOptionTo());
+        }
+
+        [Fact]
+        public void OptionsSwitchTheirOwnTextsToTheChosenLanguageOnApply()
+        {
+            WithOptions(form =>
+            {
+                Ui.Field<ComboBox>(form, "LanguageComboBox").SelectedIndex = 1;
+                Ui.Run(() => Ui.Field<Button>(form, "btnApply").PerformClick());
+                Assert.Equal("选项", form.Text);
+                Assert.Equal("确定", Ui.Field<Button>(form, "btnOK").Text);
+            });
+            Assert.Equal("zh-CN", PublicClass.GetCurrentCultureLanguage());
+            Assert.Equal("请先在选项中设置保存已精简邮件的文件夹。", PublicClass.GetMessage("Message_00009"));
+            Ui.Run(() =>
+            {
+                PublicClass.SetCurrnetThreadCulture();
+                Assert.Equal("zh-CN", Thread.CurrentThread.CurrentUICulture.Name);
+                PublicClass.SetCurrentCultureLanguage("en-US");
+                PublicClass.SetCurrentCulture();
+            });
+        }
+
+        [Theory]
+        [InlineData("RE: FW： 回复:Project plan ", "Project plan")]
+        [InlineData("fwd : Re:Re: Plan", "Plan")]
+        [InlineData("Report: RE numbers", "Report: RE numbers")]
+        [InlineData(null, "")]
+        public void SubjectsLoseTheirReplyAndForwardPrefixes(string subject, string expected)
+        {
+            Assert.Equal(expected, PublicClass.GetInitializedSubject(subject));
+        }
+
+        [Fact]
+        public void TrimEmailsCommandAnalysesOnlyTheMailsChosenThatTimeAndEndsAtShutdown()
+        {
+            CopySample();
+            NameSpace session = new ApplicationClass().Session;
+            Explorer explorer = new ApplicationClass().ActiveExplorer();
+            explorer.CurrentFolder = session.GetFolderFromID(Inbox, null);
+            Connect addin = new Connect();
+            ArrayList analysed = null;
+            Form process = null;
+            Ui.Run(() =>
+            {
+                addin.OnConnection();
+                foreach (string[] pick in new[] { new[] { "01", "02" }, new[] { "03", "04" } })
+                {
+                    explorer.Selection = new Selection(pick.Select(n => session.GetItemFromID(Inbox + "/" + n + ".eml", null)).ToList());
+                    if (process != null) process.Invoke(new MethodInvoker(process.Close));
+                    process = null;
+                    addin.TrimEmails();
+                    for (int i = 0; i < 100 && process == null; i++) { Application.DoEvents(); Thread.Sleep(50); }
+                    Assert.Equal(pick.Select(n => Inbox + "/" + n + ".eml"), analysed.Cast<PublicClass.SelectedEmail>().Select(s => s.EntryID));
+                }
+                addin.OnBeginShutdown();
+                for (int i = 0; i < 100 && process.Visible; i++) { Application.DoEvents(); Thread.Sleep(50); }
+                Assert.False(process.Visible);
+            }, dialog =>
+            {
+                if (dialog is frmSelectEmails)
+                {
+                    Ui.Field<RadioButton>(dialog, "rbAnalyzeSelectedMails").Checked = true;
+                    Ui.Field<Button>(dialog, "btnStart").PerformClick();
+                }
+                else if (dialog is frmEmailTrimmingProcess)
+                {
+                    analysed = Ui.Field<ArrayList>(dialog, "mSelectedEmailList");
+                    process = dialog;
+                }
+                else dialog.Close();
+            });
+            Assert.True(EmailsTrimmer.end);
+        }
+    }
+}
