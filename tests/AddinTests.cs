@@ -117,8 +117,12 @@ namespace Tests
                     for (int i = 0; i < 100 && process == null; i++) { Application.DoEvents(); Thread.Sleep(50); }
                     Assert.Equal(pick.Select(n => Inbox + "/" + n + ".eml"), analysed.Cast<PublicClass.SelectedEmail>().Select(s => s.EntryID));
                 }
+                // The worker's completion comes back to this thread; waiting for it keeps it out of later tests.
+                bool completed = false;
+                Ui.Field<System.ComponentModel.BackgroundWorker>(Ui.Field<EmailsTrimmer>(addin, "mEmailsTrimmer"), "backgroundWorker")
+                    .RunWorkerCompleted += (s, e) => completed = true;
                 addin.OnBeginShutdown();
-                for (int i = 0; i < 100 && process.Visible; i++) { Application.DoEvents(); Thread.Sleep(50); }
+                for (int i = 0; i < 100 && !completed; i++) { Application.DoEvents(); Thread.Sleep(50); }
                 Assert.False(process.Visible);
             }, dialog =>
             {
