@@ -117,11 +117,13 @@ namespace EasyMailTrimmer.UI
 
 					string body = thread[i].Body ?? "";
 					string earlier = Normalize(body.Length > mSkipCharLength ? body.Substring(mSkipCharLength) : "");
+					string sender = matchFrom ? Normalize(thread[i].SenderName) : null;
+					string to = matchTo ? Normalize(thread[i].To) : null;
 					for (int j = thread.Count - 1; j > i; j--)
 					{
 						if (Contains(bodies[j], earlier)
-							&& (!matchFrom || Contains(bodies[j], Normalize(thread[i].SenderName)))
-							&& (!matchTo || Contains(bodies[j], Normalize(thread[i].To))))
+							&& (!matchFrom || Contains(bodies[j], sender))
+							&& (!matchTo || Contains(bodies[j], to)))
 						{
 							redundant.Add(new KeyValuePair<MailItem, MasterEmail>(thread[i],
 								new MasterEmail(thread[j].EntryID, thread[j].Subject, thread[j].ReceivedTime, thread[j].SenderName)));
