@@ -140,5 +140,30 @@ namespace Tests
             });
             Assert.True(EmailsTrimmer.end);
         }
+
+        // The stand-in's store whose root holds contacts is left out of the account list.
+        [Fact]
+        public void TrimEmailsKeepsTheFirstAccountWhenTheCurrentFolderIsInAStoreLeftOutOfTheList()
+        {
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Root, "Contacts", "Inbox"));
+            Explorer explorer = new ApplicationClass().ActiveExplorer();
+            explorer.CurrentFolder = new ApplicationClass().Session.GetFolderFromID("Contacts/Inbox", null);
+            explorer.Selection = new Selection(new object[0]);
+            Connect addin = new Connect();
+            string account = null;
+            int compareMode = -1;
+            var seen = Ui.Run(() => { addin.OnConnection(); addin.TrimEmails(); }, dialog =>
+            {
+                if (dialog is frmSelectEmails)
+                {
+                    account = (string)Ui.Field<ComboBox>(dialog, "cboProfessionalFolders").SelectedValue;
+                    compareMode = Ui.Field<ComboBox>(dialog, "cboCompareMode").SelectedIndex;
+                }
+                dialog.DialogResult = DialogResult.Cancel;
+            });
+            Assert.DoesNotContain("Error", seen);
+            Assert.Equal("Personal Folders", account);
+            Assert.Equal(2, compareMode);
+        }
     }
 }

@@ -785,7 +785,7 @@ namespace ZenmeNex.EasyLinkMail.Active
 					txtEmail.Focus();
 					return false;
 				}
-                if (!System.Text.RegularExpressions.Regex.IsMatch(txtEmail.Text.Trim(), @"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*"))
+                if (!System.Text.RegularExpressions.Regex.IsMatch(txtEmail.Text.Trim(), @"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$"))
 				{
                     MessageBox.Show(Utils.GetMessage("60080", mstrProductEdition), Utils.GetMessage("60036", mstrProductEdition), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					txtEmail.Focus();
@@ -1057,7 +1057,10 @@ namespace ZenmeNex.EasyLinkMail.Active
 		private void Link_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
 			//Open stmt
-			new frmStatement().ShowDialog();
+			using (frmStatement statement = new frmStatement())
+			{
+				statement.ShowDialog();
+			}
 		}
 		#endregion 
 

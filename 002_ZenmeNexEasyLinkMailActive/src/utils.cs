@@ -42,7 +42,10 @@ namespace ZenmeNex.EasyLinkMail.Active
                 //'if key is nothing then the registry path doesn't exist and use the default value
                 if (key == null) return defaultValue;
                 // defaultValue also covers a missing value under an existing key.
-                return System.Convert.ToString(key.GetValue(keyName, defaultValue));
+                using (key)
+                {
+                    return System.Convert.ToString(key.GetValue(keyName, defaultValue));
+                }
             }
             catch
             {
@@ -59,7 +62,10 @@ namespace ZenmeNex.EasyLinkMail.Active
                 // CreateSubKey also creates any missing parent keys along keyPath.
                 if (key == null) key = rootKey.CreateSubKey(keyPath);
 
-                key.SetValue(keyName, keyValue);
+                using (key)
+                {
+                    key.SetValue(keyName, keyValue);
+                }
             }
             catch
             {

@@ -9,6 +9,7 @@ namespace Redemption
     public interface RDOSession
     {
         void Logon(object profileName, object password, object showDialog, object newSession, object parentWindowHandle, object noMailbox);
+        void Logoff();
         RDOStore GetStoreFromID(string storeID, object flags);
         RDOFolder GetFolderFromID(string entryID, object storeID, object flags);
     }
@@ -16,6 +17,10 @@ namespace Redemption
     public class RDOSessionClass : RDOSession
     {
         public void Logon(object profileName, object password, object showDialog, object newSession, object parentWindowHandle, object noMailbox)
+        {
+        }
+
+        public void Logoff()
         {
         }
 

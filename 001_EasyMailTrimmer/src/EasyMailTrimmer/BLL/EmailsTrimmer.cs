@@ -56,6 +56,7 @@ namespace EasyMailTrimmer.BLL
                     CreateBackgroundWorker(workingFolder,
                                            isActived);
                 }
+                SelectEmails.Dispose();
             }
             catch (System.Exception ex)
             {
@@ -129,6 +130,7 @@ namespace EasyMailTrimmer.BLL
                 // because Invoke throws when a control has no handle yet.
                 IntPtr handle = c.Handle;
                 c.Invoke(cancelAndCloseProcess);
+                c.Dispose();
             }
 
             if (backgroundWorker != null)

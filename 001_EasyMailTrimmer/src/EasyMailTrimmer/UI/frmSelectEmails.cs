@@ -65,7 +65,7 @@ namespace EasyMailTrimmer.UI
 			InitializeComponent();
 
 			// One Outlook application object and one Redemption session are opened per dialog and
-			// used by every folder lookup in this form.
+			// used by every folder lookup in this form; Dispose logs the session off.
 			mApplication = new ApplicationClass();
 			mRDOSession = new RDOSessionClass();
 			mRDOSession.Logon("","",false,true,null,false);
@@ -255,8 +255,13 @@ namespace EasyMailTrimmer.UI
 				if(currentFolder != null)
 				{
 					// Selecting the account that holds the current folder raises
-					// SelectedIndexChanged, which rebuilds the tree and preselects that folder.
-					cboProfessionalFolders.SelectedValue = currentFolder.StoreID;
+					// SelectedIndexChanged, which rebuilds the tree and preselects that folder. A
+					// store left out of the account list keeps the first account selected.
+					foreach(DictionaryEntry account in (ArrayList)cboProfessionalFolders.DataSource)
+					{
+						if((string)account.Key == currentFolder.StoreID)
+							cboProfessionalFolders.SelectedValue = currentFolder.StoreID;
+					}
 				}
 			}
 			catch
@@ -848,6 +853,12 @@ namespace EasyMailTrimmer.UI
 			if (disposing && (components != null))
 			{
 				components.Dispose();
+			}
+			// The Cancel button has disposed the dialog already when TrimEmail disposes it.
+			if (disposing && mRDOSession != null)
+			{
+				mRDOSession.Logoff();
+				mRDOSession = null;
 			}
 			base.Dispose(disposing);
 		}
