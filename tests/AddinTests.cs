@@ -78,7 +78,7 @@ namespace Tests
             Assert.Equal("请先在选项中设置保存已精简邮件的文件夹。", PublicClass.GetMessage("Message_00009"));
             Ui.Run(() =>
             {
-                PublicClass.SetCurrnetThreadCulture();
+                PublicClass.SetCurrentCulture();
                 Assert.Equal("zh-CN", Thread.CurrentThread.CurrentUICulture.Name);
                 PublicClass.SetCurrentCultureLanguage("en-US");
                 PublicClass.SetCurrentCulture();

@@ -92,11 +92,6 @@ namespace EasyMailTrimmer.Common
             Thread.CurrentThread.CurrentUICulture = culture;
         }
 
-        public static void SetCurrnetThreadCulture()
-        {
-            SetCurrentCulture();
-        }
-
         private static readonly ResourceManager Messages = new ResourceManager(typeof(PublicClass));
 
         public static string GetMessage(string messageID)

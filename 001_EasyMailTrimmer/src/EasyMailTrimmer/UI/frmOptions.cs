@@ -39,10 +39,10 @@ namespace EasyMailTrimmer.UI
         /// first; that has to happen before InitializeComponent so the resources load in the chosen
         /// language.
         /// </summary>
-        public frmOptions(bool SetCurrnetThreadCulture)
+        public frmOptions(bool setCurrentCulture)
         {
-            if (SetCurrnetThreadCulture)
-                EasyMailTrimmer.Common.PublicClass.SetCurrnetThreadCulture();
+            if (setCurrentCulture)
+                EasyMailTrimmer.Common.PublicClass.SetCurrentCulture();
 
             InitializeComponent();
 
@@ -195,7 +195,7 @@ namespace EasyMailTrimmer.UI
         {
             try
             {
-                string language = PublicClass.GetMessage("ComboxText_language"); ;
+                string language = PublicClass.GetMessage("ComboxText_language");
                 string value = PublicClass.GetMessage("ComboxValue_language");
                 string[] arrayLanguage = language.Split(';');
                 arrayCultureInfo = value.Split(';');
