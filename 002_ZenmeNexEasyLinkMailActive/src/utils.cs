@@ -22,12 +22,7 @@ namespace ZenmeNex.EasyLinkMail.Active
         public static void ShowError(Exception ex)
         {
             if (ex == null) return;
-            string strException;
-            string strStackTracer;
-            strException = ex.Message;
-            strStackTracer = ex.StackTrace;
-          
-            frmException frmObj = new frmException(strException, strStackTracer, MessageBoxIcon.Error, "Error");
+            frmException frmObj = new frmException(ex.Message, ex.StackTrace, MessageBoxIcon.Error, "Error");
 
             frmObj.ShowDialog();
 
@@ -146,21 +141,20 @@ namespace ZenmeNex.EasyLinkMail.Active
         #endregion
         internal static System.Globalization.CultureInfo GetCurrnetCulture()
         {
-            string ProductEdition;
-            ProductEdition = "";
+            string language;
 
             // With no registry path set, the registry is not read and "en-us" is used.
             if (GstrActiveRegKey.Length == 0)
             {
-                ProductEdition = "en-us";
+                language = "en-us";
             }
             else
             {
-                ProductEdition = GetStrRegVal(Microsoft.Win32.Registry.CurrentUser, GstrActiveRegKey, REG_ITEM_LANGUAGE, "en-us");
+                language = GetStrRegVal(Microsoft.Win32.Registry.CurrentUser, GstrActiveRegKey, REG_ITEM_LANGUAGE, "en-us");
             }
 
             // An unknown culture name stored in the registry makes this throw.
-            return new System.Globalization.CultureInfo( ProductEdition);
+            return new System.Globalization.CultureInfo(language);
         }
     }
 }
