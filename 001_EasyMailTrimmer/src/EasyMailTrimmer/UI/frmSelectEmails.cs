@@ -152,15 +152,15 @@ namespace EasyMailTrimmer.UI
 				string[] arrCboValue = receivedDateValue.Split(';');
 
 				cboMailReceviedDate.Items.Clear();
-                ArrayList findActionItems = new ArrayList();
+                ArrayList receivedDateItems = new ArrayList();
                 for (int i = 0; i < arrCbotext.Length; i++)
 				{
                     // Text and value lists are paired by index. The value list needs at least as
                     // many entries as the text list, and each value must be an integer.
-                    findActionItems.Add(new DictionaryEntry(Convert.ToInt32(arrCboValue[i]), arrCbotext[i]));
+                    receivedDateItems.Add(new DictionaryEntry(Convert.ToInt32(arrCboValue[i]), arrCbotext[i]));
 				}
 
-				cboMailReceviedDate.DataSource = findActionItems;
+				cboMailReceviedDate.DataSource = receivedDateItems;
                 cboMailReceviedDate.DisplayMember = "Value";
                 cboMailReceviedDate.ValueMember = "Key";
 				cboMailReceviedDate.SelectedIndex = 0;
@@ -520,8 +520,7 @@ namespace EasyMailTrimmer.UI
 		{
 				try
 				{
-					string temp = professionalFolder.StoreID.ToString();
-					RDOStore currentStore = mRDOSession.GetStoreFromID(temp,16);
+					RDOStore currentStore = mRDOSession.GetStoreFromID(professionalFolder.StoreID,16);
 					
 					foreach (MAPIFolder folder in professionalFolder.Folders)
 					{
@@ -536,8 +535,7 @@ namespace EasyMailTrimmer.UI
 								if(IsSpecialFolder(currentStore,folder))
 									continue;
 
-								TreeNode newFolderNode = null;
-								newFolderNode = treeView.Nodes.Add(folder.EntryID, folder.Name);
+								TreeNode newFolderNode = treeView.Nodes.Add(folder.EntryID, folder.Name);
 
 								if(folder.Folders.Count > 0)
 									AddFolders(folder, newFolderNode);
@@ -561,8 +559,7 @@ namespace EasyMailTrimmer.UI
 					{
 						if(folder.DefaultItemType==Microsoft.Office.Interop.Outlook.OlItemType.olMailItem )
 						{
-							TreeNode newFolderNode = null;
-							newFolderNode = parentNode.Nodes.Add(folder.EntryID, folder.Name);
+							TreeNode newFolderNode = parentNode.Nodes.Add(folder.EntryID, folder.Name);
 							if(folder.Folders.Count > 0)
 								AddFolders(folder, newFolderNode);
 						}
@@ -763,17 +760,15 @@ namespace EasyMailTrimmer.UI
 		/// </summary>
 		private bool HaveCheckedNodes(TreeNode parentNode)
 		{
-			TreeNode currentNode;
 			if (parentNode == null)
 			{
 				foreach (TreeNode node in tvMailFolders.Nodes)
 				{
-					currentNode = node;
-					if (currentNode.Checked == true)
+					if (node.Checked == true)
 					{
 						return true;
 					}
-					if(HaveCheckedNodes(currentNode) == true)
+					if(HaveCheckedNodes(node) == true)
 						return true;
 				}
 			}
@@ -781,12 +776,11 @@ namespace EasyMailTrimmer.UI
 			{
 				foreach (TreeNode node in parentNode.Nodes)
 				{
-					currentNode = node;
-					if (currentNode.Checked == true)
+					if (node.Checked == true)
 					{
 						return true;
 					}
-					if(HaveCheckedNodes(currentNode) == true)
+					if(HaveCheckedNodes(node) == true)
 						return true;
 				}
 			}
