@@ -7,19 +7,19 @@ namespace EasyMailTrimmer.UI
         protected string _entryID;
         protected string _subject;
         protected DateTime _received;
-        protected string _send;
+        protected string _sender;
 
         /// <summary>
         /// Values are stored as given, with no null or range checks.
         /// </summary>
-        public MasterEmail(string _entryID, string _subject, DateTime _received, string _send)
+        public MasterEmail(string _entryID, string _subject, DateTime _received, string _sender)
         {
             // Parameters share the field names, so the this. prefix is needed here; without it
             // every field keeps its default.
             this._entryID = _entryID;
             this._subject = _subject;
             this._received = _received;
-            this._send = _send;
+            this._sender = _sender;
         }
 
         public string EntryID
@@ -40,10 +40,10 @@ namespace EasyMailTrimmer.UI
             set { _received = value; }
         }
 
-        public string Send
+        public string Sender
         {
-            get { return _send; }
-            set { _send = value; }
+            get { return _sender; }
+            set { _sender = value; }
         }
 
     }

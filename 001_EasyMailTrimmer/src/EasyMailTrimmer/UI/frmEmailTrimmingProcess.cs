@@ -157,7 +157,7 @@ namespace EasyMailTrimmer.UI
 			{
 				MasterEmail master = pair.Value;
 				ListViewGroup group = lvRedundantEmails.Groups[master.EntryID]
-					?? lvRedundantEmails.Groups.Add(master.EntryID, string.Format(PublicClass.GetMessage("LabelText_master"), master.Subject, master.Send, master.Received));
+					?? lvRedundantEmails.Groups.Add(master.EntryID, string.Format(PublicClass.GetMessage("LabelText_master"), master.Subject, master.Sender, master.Received));
 				MailItem mail = pair.Key;
 				ListViewItem item = new ListViewItem(new string[] { mail.Subject, mail.SenderName, mail.ReceivedTime.ToString(), mail.Size.ToString() }, group);
 				item.Tag = mail.EntryID;

@@ -86,10 +86,8 @@ namespace Etier.IconHelper
             // generic folder icon.
             Shell32.SHGetFileInfo(null, Shell32.FILE_ATTRIBUTE_DIRECTORY, ref shfi, (uint)Marshal.SizeOf(shfi), flags);
 
-			Icon tmpIcon=System.Drawing.Icon.FromHandle(shfi.hIcon);
-
 			// Now clone the icon, so that it can be successfully stored in an ImageList
-			Icon icon=(Icon)tmpIcon.Clone();
+			Icon icon=(Icon)System.Drawing.Icon.FromHandle(shfi.hIcon).Clone();
 
 			User32.DestroyIcon( shfi.hIcon );	// Cleanup
 
