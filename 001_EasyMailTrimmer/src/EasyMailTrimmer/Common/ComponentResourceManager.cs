@@ -9,13 +9,16 @@ namespace EasyMailTrimmer.Common
     /// </summary>
     public class ComponentResourceManager : System.ComponentModel.ComponentResourceManager
     {
+        // Read once per form build: every control of it is applied in the same language.
+        private readonly CultureInfo mCulture = new CultureInfo(PublicClass.GetCurrentCultureLanguage());
+
         public ComponentResourceManager(Type t) : base(t)
         {
         }
 
         public new void ApplyResources(object value, string objectName)
         {
-            ApplyResources(value, objectName, new CultureInfo(PublicClass.GetCurrentCultureLanguage()));
+            ApplyResources(value, objectName, mCulture);
         }
     }
 }

@@ -103,6 +103,7 @@ namespace EasyMailTrimmer.UI
 			List<KeyValuePair<MailItem, MasterEmail>> redundant = new List<KeyValuePair<MailItem, MasterEmail>>();
 			bool matchFrom = PublicClass.GetAnalyzeOptionFrom();
 			bool matchTo = PublicClass.GetAnalyzeOptionTo();
+			string analysing = PublicClass.GetMessage("LabelText_analysing");
 			progressBar.Maximum = Math.Max(mails.Count, 1);
 			foreach (IGrouping<string, MailItem> topic in mails.GroupBy(m => PublicClass.GetInitializedSubject(m.Subject)))
 			{
@@ -113,7 +114,7 @@ namespace EasyMailTrimmer.UI
 					System.Windows.Forms.Application.DoEvents();
 					if (EmailsTrimmer.end) return redundant;
 					progressBar.Value++;
-					lblStatus.Text = string.Format(PublicClass.GetMessage("LabelText_analysing"), progressBar.Value, mails.Count);
+					lblStatus.Text = string.Format(analysing, progressBar.Value, mails.Count);
 
 					string body = thread[i].Body ?? "";
 					string earlier = Normalize(body.Length > mSkipCharLength ? body.Substring(mSkipCharLength) : "");
