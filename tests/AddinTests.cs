@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
@@ -16,9 +17,9 @@ namespace Tests
 {
     public class AddinTests : MailStore
     {
-        private static void WithOptions(Action<frmOptions> body)
+        private static List<string> WithOptions(Action<frmOptions> body)
         {
-            Ui.Run(() =>
+            return Ui.Run(() =>
             {
                 using (frmOptions form = new frmOptions(true))
                 {
@@ -50,15 +51,10 @@ namespace Tests
         [Fact]
         public void OptionsWarnAndSaveNothingWithoutATrimmedEmailsFolder()
         {
-            var seen = Ui.Run(() =>
+            var seen = WithOptions(form =>
             {
-                using (frmOptions form = new frmOptions(true))
-                {
-                    form.Show();
-                    Application.DoEvents();
-                    Ui.Field<CheckBox>(form, "cbAnalyzeOptionTo").Checked = true;
-                    Ui.Field<Button>(form, "btnOK").PerformClick();
-                }
+                Ui.Field<CheckBox>(form, "cbAnalyzeOptionTo").Checked = true;
+                Ui.Field<Button>(form, "btnOK").PerformClick();
             });
             Assert.Equal(new[] { PublicClass.GetMessage("Message_00009") }, seen);
             Assert.False(PublicClass.GetAnalyzeOptionTo());

@@ -14,9 +14,9 @@ namespace Tests
     {
         private static readonly DateTime Day = new DateTime(2026, 12, 1, 9, 0, 0);
 
-        /// <summary>Runs the trimming form's analysis; body then sees the form and its result rows ("subject|master").</summary>
         private List<string> mSeen;
 
+        /// <summary>Runs the trimming form's analysis; body then sees the form and its result rows ("subject|master").</summary>
         private List<string> Analyse(PublicClass.SelectedEmailsMode mode, PublicClass.CompareMode compare, int skip, int scope,
             string[] entryIDs, Action<frmEmailTrimmingProcess, List<string>> body = null, Action<Form> onDialog = null)
         {
@@ -29,8 +29,7 @@ namespace Tests
                     form.Show();
                     for (int i = 0; i < 100 && Ui.Field<Label>(form, "lblSummary").Text == ""; i++) Application.DoEvents();
                     ListView list = Ui.Field<ListView>(form, "lvRedundantEmails");
-                    Func<List<string>> read = () => list.Items.Cast<ListViewItem>().Select(i => i.Text + "|" + i.Group.Name).ToList();
-                    rows = read();
+                    rows = list.Items.Cast<ListViewItem>().Select(i => i.Text + "|" + i.Group.Name).ToList();
                     if (body != null) body(form, rows);
                 }
             }, onDialog);
